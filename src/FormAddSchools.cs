@@ -182,7 +182,7 @@ namespace me.jp
 			if (timeSpanToBirthday.Days < 0)
 			{
 				nextBirthDay = new DateTime(now.Year + 1, d.Month, Math.Min(d.Day, DateTime.DaysInMonth(now.Year + 1, d.Month)));
-				timeSpanToBirthday = nextBirthDay.Subtract(now);
+				timeSpanToBirthday = nextBirthDay.Subtract(nowInitial);
 			}
 			int daysRemain = timeSpanToBirthday.Days;
 			this.labelStatus.Text = string.Format(

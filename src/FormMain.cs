@@ -680,7 +680,7 @@ namespace me.jp
 					hashListLoadedTags.Add(key, ti2);
 				}
 				
-				foreach (string strName in addText.Split(new string[]{"\r\n"}, StringSplitOptions.RemoveEmptyEntries))
+				foreach (string strName in addText.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries))
 				{
 					string key = string.Format("[{0}] {1}", sd.Text, strName);
 					if (! hashListLoadedTags.Contains(key))
@@ -1175,6 +1175,7 @@ namespace me.jp
 			this.linkLabelDescription.Name = "linkLabelDescription";
 			this.linkLabelDescription.Size = new System.Drawing.Size(595, 248);
 			this.linkLabelDescription.TabIndex = 0;
+			this.linkLabelDescription.Text = "linkLabelDescription";
 			this.linkLabelDescription.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSelectedItem_LinkClicked);
 			// textBoxSelectedItemDescription
 			this.textBoxSelectedItemDescription.BackColor = System.Drawing.Color.LightYellow;
@@ -2235,7 +2236,7 @@ namespace me.jp
 					hashListLoadedTags.Add(key, ti);
 				}
 				
-				foreach (string strName in addText.Split(new string[]{"\r\n"}, StringSplitOptions.RemoveEmptyEntries))
+				foreach (string strName in addText.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries))
 				{
 					string key = string.Format("[{0}] {1}", sd.Text, strName);
 					if (! hashListLoadedTags.Contains(key))
@@ -2622,7 +2623,7 @@ namespace me.jp
 
 				foreach (TaggedItem ti in f.ResultItems)
 				{
-					string key = string.Format("[{0}] {1}", ti.Type, ti.NoTaggedText);
+					string key = string.Format("[{0}] {1}", ti.Type, ti.Text);
 					if (! hs.Contains(key))
 					{
 						hs.Add(key, ti);
@@ -2720,7 +2721,7 @@ namespace me.jp
 			try
 			{
 				doc.Load(filePath);
-				if (! doc.HasChildNodes || doc.GetElementsByTagName("MyData") == null)
+				if (! doc.HasChildNodes || doc.GetElementsByTagName("MyData").Count == 0)
 				{
 					throw new Exception();
 				}
@@ -2918,7 +2919,7 @@ namespace me.jp
 			try
 			{
 				doc.Load(filePath);
-				if (! doc.HasChildNodes || doc.GetElementsByTagName("MyData") == null)
+				if (! doc.HasChildNodes || doc.GetElementsByTagName("MyData").Count == 0)
 				{
 					throw new Exception();
 				}
