@@ -1175,7 +1175,6 @@ namespace me.jp
 			this.linkLabelDescription.Name = "linkLabelDescription";
 			this.linkLabelDescription.Size = new System.Drawing.Size(595, 248);
 			this.linkLabelDescription.TabIndex = 0;
-			this.linkLabelDescription.Text = "linkLabelDescription";
 			this.linkLabelDescription.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSelectedItem_LinkClicked);
 			// textBoxSelectedItemDescription
 			this.textBoxSelectedItemDescription.BackColor = System.Drawing.Color.LightYellow;
