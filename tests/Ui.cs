@@ -16,6 +16,9 @@ namespace me.jp.Tests
 		/// <summary>イベントの中で起きた例外(Mono はこれでアプリケーションを終了する)</summary>
 		[ThreadStatic] static Exception eventException;
 
+		/// <summary>テスト中に開いたフォーム</summary>
+		[ThreadStatic] public static HashSet<Form> Seen;
+
 		static Ui() {
 			Application.ThreadException += (s, e) => eventException = e.Exception;
 		}
@@ -43,13 +46,17 @@ namespace me.jp.Tests
 		public static void Run(Action body) {
 			Exception error = null;
 			Thread thread = new Thread(() => {
+				Seen = new HashSet<Form>();
 				try {
 					body();
 					if (eventException != null) { throw eventException; }
 				} catch (Exception ex) {
 					error = ex;
 				} finally {
-					foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) { f.Dispose(); }
+					// 閉じたダイアログも持ち主より先にここで破棄する(Mono はファイナライザーで
+					// 破棄済みの持ち主をレイアウトし直そうとしてプロセスごと落ちる)
+					Seen.UnionWith(Application.OpenForms.Cast<Form>());
+					foreach (Form f in Seen.OrderBy(f => f.Owner == null).ToArray()) { f.Dispose(); }
 				}
 			});
 			thread.SetApartmentState(ApartmentState.STA);
@@ -133,6 +140,7 @@ namespace me.jp.Tests
 			timer.Tick += (s, e) => {
 				if (steps.Count == 0) { return; }
 				foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) {
+					Ui.Seen.Add(f);
 					Action answer = f.Visible ? steps.Peek()(f) : null;
 					if (answer != null) {
 						steps.Dequeue();
