@@ -145,6 +145,8 @@ namespace me.jp
                 if (idx + decomposed[i].Text.Length > 512) { break; }
                 idx += decomposed[i].Text.Length;
             }
+            // Mono の LinkLabel はリンクを消した空の文字列の上でマウスが動くと例外を投げるので長さ0のリンクを置く
+            if (linkLabel.Text.Length == 0 && linkLabel.Links.Count == 0) { linkLabel.Links.Add(0, 0); }
         }
     }
 }

@@ -185,6 +185,9 @@ namespace me.jp.Tests
 		public void J09_BrowsingShowsTheItemAndFollowsLinks() {
 			Ui.Run(() => {
 				FormMain form = Ui.Main(Ui.Data("sample.mind"));
+				Ui.Select(form, "[L] 東京");
+				// 説明のない思い出の説明欄の上でマウスが動いても落ちない
+				Ui.Raise(Ui.Get<LinkLabel>(form, "linkLabelDescription"), "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
 				Ui.Select(form, Trip);
 				LinkLabel text = Ui.Get<LinkLabel>(form, "linkLabelSelectedItem");
 				Assert.Equal("山田太郎と大阪へ行った", text.Text);
