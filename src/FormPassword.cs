@@ -56,7 +56,7 @@ namespace me.jp
 			this.textBoxPassword.Location = new System.Drawing.Point(12, 12);
 			this.textBoxPassword.Name = "textBoxPassword";
 			this.textBoxPassword.PasswordChar = '*';
-			this.textBoxPassword.Size = new System.Drawing.Size(416, 33);
+			this.textBoxPassword.Size = new System.Drawing.Size(536, 33);
 			this.textBoxPassword.TabIndex = 0;
 			// 
 			// labelMessage
@@ -64,7 +64,7 @@ namespace me.jp
 			this.labelMessage.ForeColor = System.Drawing.Color.Red;
 			this.labelMessage.Location = new System.Drawing.Point(12, 54);
 			this.labelMessage.Name = "labelMessage";
-			this.labelMessage.Size = new System.Drawing.Size(416, 44);
+			this.labelMessage.Size = new System.Drawing.Size(536, 44);
 			this.labelMessage.TabIndex = 1;
 			this.labelMessage.Text = "※";
 			// 
@@ -72,7 +72,7 @@ namespace me.jp
 			// 
 			this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.buttonOK.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.buttonOK.Location = new System.Drawing.Point(155, 107);
+			this.buttonOK.Location = new System.Drawing.Point(275, 107);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(129, 30);
 			this.buttonOK.TabIndex = 2;
@@ -85,7 +85,7 @@ namespace me.jp
 			this.buttonCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.buttonCancel.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.buttonCancel.Location = new System.Drawing.Point(299, 107);
+			this.buttonCancel.Location = new System.Drawing.Point(419, 107);
 			this.buttonCancel.Name = "buttonCancel";
 			this.buttonCancel.Size = new System.Drawing.Size(129, 30);
 			this.buttonCancel.TabIndex = 3;
@@ -98,7 +98,7 @@ namespace me.jp
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.BackColor = System.Drawing.Color.White;
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(440, 149);
+			this.ClientSize = new System.Drawing.Size(560, 149);
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.labelMessage);
