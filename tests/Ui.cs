@@ -77,10 +77,6 @@ namespace me.jp.Tests
 			return (T)o.GetType().GetField(field, Members).GetValue(o);
 		}
 
-		public static object Call(object o, string method, params object[] args) {
-			return o.GetType().GetMethod(method, Members).Invoke(o, args);
-		}
-
 		/// <summary>コントロールのイベントを起こす(OnClick、OnMouseClick など)</summary>
 		public static void Raise(Control control, string onEvent, EventArgs e) {
 			control.GetType().GetMethod(onEvent, Members).Invoke(control, new object[] { e });
