@@ -26,8 +26,11 @@ namespace me.jp
 		/// </summary>
 		private void buttonOK_Click(object sender, EventArgs e)
 		{
-			// 暗号化に使えないパスワード(空、弱いキー)は受け付けずにダイアログを閉じない
-			if (! 暗号化.パスワードが使用可能かどうか(textBoxPassword.Text))
+			// 暗号化に使えないパスワード(空、弱いキー、この環境で暗号化できないもの)は受け付けずにダイアログを閉じない
+			bool usable = 暗号化.パスワードが使用可能かどうか(textBoxPassword.Text);
+			try { if (usable) 暗号化.暗号化する("-", textBoxPassword.Text); }
+			catch (System.Security.Cryptography.CryptographicException) { usable = false; }
+			if (! usable)
 			{
 				MessageBox.Show(this, "このパスワードは使用できません。\r\n別のパスワードを入力してください。", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				textBoxPassword.Focus();
