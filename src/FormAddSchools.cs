@@ -397,7 +397,6 @@ namespace me.jp
 			this.dateTimePickerSchoolStart.Size = new System.Drawing.Size(86, 40);
 			this.dateTimePickerSchoolStart.TabIndex = 0;
 			this.dateTimePickerSchoolStart.Value = new System.DateTime(1977, 7, 1, 0, 0, 0, 0);
-			this.dateTimePickerSchoolStart.ValueChanged += new System.EventHandler(this.dateTimePickerBirth_ValueChanged);
 			// 
 			// labelFromTo
 			// 
@@ -423,7 +422,6 @@ namespace me.jp
 			this.dateTimePickerSchoolEnd.Size = new System.Drawing.Size(86, 40);
 			this.dateTimePickerSchoolEnd.TabIndex = 2;
 			this.dateTimePickerSchoolEnd.Value = new System.DateTime(1977, 7, 1, 0, 0, 0, 0);
-			this.dateTimePickerSchoolEnd.ValueChanged += new System.EventHandler(this.dateTimePickerBirth_ValueChanged);
 			// 
 			// panelSchool
 			// 
