@@ -107,6 +107,8 @@ namespace me.jp.Tests
 					.Message(DialogResult.OK)
 					.Form<FormPassword>(f => { f.textBoxPassword.Text = "abc"; f.buttonOK.PerformClick(); })
 					.Message(DialogResult.OK)
+					.Form<FormPassword>(f => { f.textBoxPassword.Text = "secret12"; f.buttonOK.PerformClick(); }) // 三つ目の DES キーが弱いキーになる
+					.Message(DialogResult.OK)
 					.Form<FormPassword>(f => { f.textBoxPassword.Text = "secret123"; f.buttonOK.PerformClick(); })) {
 					Ui.Click(form, "ToolStripMenuItem_File_LockPassword");
 					Assert.Equal(0, answers.Pending);
@@ -393,6 +395,7 @@ namespace me.jp.Tests
 				FormMain form = Ui.Main(Ui.Data("sample.mind"));
 				Action<FormAddSchools> answer = f => {
 					Ui.Get<DateTimePicker>(f, "dateTimePickerBirth").Value = new DateTime(2000, 5, 10);
+					Ui.Get<DateTimePicker>(f, "dateTimePickerSchoolStart").Value = new DateTime(1999, 1, 1); // 生年月日の後に変えた年が残る
 					f.Controls.OfType<Panel>().ElementAt(1).Controls[2].Text = ""; // 小学校の行は追加しない
 					Ui.Click(f, "buttonOK");
 				};
@@ -402,7 +405,7 @@ namespace me.jp.Tests
 					Assert.Equal(0, answers.Pending);
 				}
 				Assert.Equal(new[] {
-					"[D] 2000-2007 幼稚園/保育園/児童施設", "[Y] 2000", "[Y] 2007", "[L] 幼稚園/保育園/児童施設",
+					"[D] 1999-2007 幼稚園/保育園/児童施設", "[Y] 1999", "[Y] 2007", "[L] 幼稚園/保育園/児童施設",
 					"[D] 2013-2016 中学校", "[Y] 2013", "[Y] 2016", "[L] 中学校",
 					"[D] 2016-2019 高校", "[Y] 2019", "[L] 高校",
 					"[D] 2019-2023 専門学校/大学", "[Y] 2023", "[L] 専門学校/大学" }, Ui.List(form).Skip(9));
