@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Xml;
 using System.Windows.Forms;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Web;
 using System.Threading;
@@ -1993,11 +1994,19 @@ namespace me.jp
 				// タグを取り除く、かつURLを補正
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
-				doc.LoadXml(wkContent);
 				StringBuilder buf = new StringBuilder();
-				foreach (XmlNode node in doc.ChildNodes)
+				try
 				{
-					GetNodeText(node, buf);
+					doc.LoadXml(wkContent);
+					foreach (XmlNode node in doc.ChildNodes)
+					{
+						GetNodeText(node, buf);
+					}
+				}
+				catch (XmlException)
+				{
+					// XMLとして読めないHTMLはタグを取り除き、文字参照を戻す
+					buf.Append(HttpUtility.HtmlDecode(Regex.Replace(wkContent, "<[^>]*>", "")));
 				}
 				
 				wkContent = buf.ToString();
@@ -2009,6 +2018,7 @@ namespace me.jp
 				this.selectedItem.Update(selectedItem.Text, selectedItem.Type, result, this.systemDefines);
 				this.selectedItem.SetDescriptionToLinkLabel(linkLabelDescription);
 				textBoxSelectedItemDescription.Text = selectedItem.Description;
+				this.IsEditing = true;
 			}
 		}
 		

@@ -19,6 +19,9 @@ namespace me.jp.Tests
 			StubWeb.Put(root, "http://ja.wikipedia.org/wiki/東京", Encoding.UTF8.GetBytes(
 				"<html><head><title>東京 - Wikipedia</title></head><body><div id=\"bodyContent\"><h3>出典</h3>" +
 				"<p>東京は日本の<a href=\"/wiki/首都\">首都</a>。[編集]</p><div class=\"printfooter\">footer</div></div></body></html>"));
+			StubWeb.Put(root, "http://ja.wikipedia.org/wiki/小学校", Encoding.UTF8.GetBytes(
+				"<html><head><title>小学校 - Wikipedia</title></head><body><div id=\"bodyContent\"><p>初等教育&amp;義務教育<br>6年間</p>" +
+				"<div class=\"printfooter\">footer</div></div></body></html>"));
 			using (StubWeb web = new StubWeb(root)) {
 				WebRequest.DefaultWebProxy = new WebProxy(web.Proxy);
 				Ui.Run(() => {
@@ -27,6 +30,12 @@ namespace me.jp.Tests
 					Ui.Click(form, "ToolStripMenuItem_Go_WikipediaGet");
 					Assert.Equal("東京\r\n出典東京は日本の首都。", Ui.Item(form, "東京").Description);
 					Assert.Equal("東京\r\n出典東京は日本の首都。", Ui.Get<TextBox>(form, "textBoxSelectedItemDescription").Text);
+					Assert.EndsWith(" * - zalraren.jp - 私の記憶、私のすべて", form.Text);
+
+					// XML として読めない HTML(<br>、文字参照)も取り込む
+					Ui.Select(form, "[L] 小学校");
+					Ui.Click(form, "ToolStripMenuItem_Go_WikipediaGet");
+					Assert.Equal("小学校\r\n初等教育&義務教育6年間", Ui.Item(form, "小学校").Description);
 
 					Ui.Select(form, "[L] 大阪");
 					using (Answers answers = new Answers().Message(DialogResult.OK)) {
