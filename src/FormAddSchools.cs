@@ -146,7 +146,7 @@ namespace me.jp
 			int totalDays = (int)t.TotalDays;
 			int totalMonths = 0;
 			// Counts month boundaries crossed and ignores the day of the month. For a birth in May
-			// 2000 with today in March 2002, this gives 7 + 12 + 2 = 21.
+			// 2000 with today in March 2002, this gives 7 + 12 + 3 = 22.
 			for (int i = d.Year; i <= nowInitial.Year; i++)
 			{
 				if (i == nowInitial.Year)
@@ -157,7 +157,7 @@ namespace me.jp
 					}
 					else
 					{
-						totalMonths += (nowInitial.Month - 1);
+						totalMonths += nowInitial.Month;
 					}
 				}
 				else if (i == d.Year)
@@ -183,6 +183,11 @@ namespace me.jp
 			{
 				nextBirthDay = new DateTime(now.Year + 1, d.Month, Math.Min(d.Day, DateTime.DaysInMonth(now.Year + 1, d.Month)));
 				timeSpanToBirthday = nextBirthDay.Subtract(nowInitial);
+				// 来年の誕生日が10日以内(年末に1月の誕生日)でもおめでとうメッセージ
+				if (timeSpanToBirthday.Days <= 10)
+				{
+					this.labelHappyBirthday.Visible = true;
+				}
 			}
 			int daysRemain = timeSpanToBirthday.Days;
 			this.labelStatus.Text = string.Format(

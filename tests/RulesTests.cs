@@ -59,7 +59,7 @@ namespace me.jp.Tests
 			DateTime next = new DateTime(today.Year, birth.Month, birth.Day);
 			int full = today.Year - birth.Year - (next > today ? 1 : 0);
 			if (next < today) { next = next.AddYears(1); }
-			int months = 12 * (today.Year - birth.Year) + today.Month - birth.Month - (today.Year > birth.Year ? 1 : 0);
+			int months = 12 * (today.Year - birth.Year) + today.Month - birth.Month;
 			Ui.Run(() => {
 				FormAddSchools f = new FormAddSchools();
 				f.Show();
