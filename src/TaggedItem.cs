@@ -51,9 +51,9 @@ namespace me.jp
         public Image Image {
             get { if (image == null && imageBase64.Length > 0) {
                     byte[] bmpByte = Convert.FromBase64String(imageBase64);
-                    using (MemoryStream ms = new MemoryStream(bmpByte)) {
-                        image= Image.FromStream(ms);
-                    }
+                    // GDI+ は画像を使う間ストリームを読むので、ストリームは閉じない
+                    MemoryStream ms = new MemoryStream(bmpByte);
+                    image= Image.FromStream(ms);
                 }
                 return image;
             }
