@@ -2510,12 +2510,12 @@ namespace me.jp
 			
 			// 表示要素をクリアして再定義
 			this.listBoxLoadedData.BeginUpdate();
+			isAvoidListBoxLoadedData_SelectedIndexChanged = true;
 			this.listBoxLoadedData.Items.Clear();
 			foreach (TaggedItem ti in loadedItems)
 			{
 				listBoxLoadedData.Items.Add(string.Format("[{0}] {1}", ti.Type, ti.NoTaggedText));
 			}
-			isAvoidListBoxLoadedData_SelectedIndexChanged = true;
 			this.listBoxLoadedData.SelectedIndex = selectedIndex - 1;
 			isAvoidListBoxLoadedData_SelectedIndexChanged = false;
 			this.listBoxLoadedData.EndUpdate();
@@ -2566,12 +2566,12 @@ namespace me.jp
 			
 			// 表示要素をクリアして再定義
 			this.listBoxLoadedData.BeginUpdate();
+			isAvoidListBoxLoadedData_SelectedIndexChanged = true;
 			this.listBoxLoadedData.Items.Clear();
 			foreach (TaggedItem ti in loadedItems)
 			{
 				listBoxLoadedData.Items.Add(string.Format("[{0}] {1}", ti.Type, ti.NoTaggedText));
 			}
-			isAvoidListBoxLoadedData_SelectedIndexChanged = true;
 			this.listBoxLoadedData.SelectedIndex = selectedIndex + 1;
 			isAvoidListBoxLoadedData_SelectedIndexChanged = false;
 			this.listBoxLoadedData.EndUpdate();
@@ -3105,6 +3105,7 @@ namespace me.jp
 					}
 				}
 			}
+			int idx = this.listBoxLoadedData.SelectedIndex;
 			this.listBoxLoadedData.Items.Clear();
 			
 			// 現在のアイテムリストにMergingするためのアイテムリストを作成
@@ -3161,7 +3162,6 @@ namespace me.jp
 				loadedItems[i].Tag = i;
 			}
 			
-			int idx = this.listBoxLoadedData.SelectedIndex;
 			this.listBoxLoadedData.Items.Clear();
 			foreach (TaggedItem ti in loadedItems)
 			{
@@ -3801,6 +3801,7 @@ namespace me.jp
 				{
 					Image full = Image.FromFile(openFileDialogForImage.FileName, true);
 					image = ResizeImage(full, 150, 150);
+					full.Dispose();
 				}
 				catch
 				{
@@ -3979,8 +3980,9 @@ namespace me.jp
 				{
 					try
 					{
-						image = Image.FromFile(selectedItem.ImagePath, true);
-						image = ResizeImage(image, this.pictureBoxZoom.Width, this.pictureBoxZoom.Height);
+						Image full = Image.FromFile(selectedItem.ImagePath, true);
+						image = ResizeImage(full, this.pictureBoxZoom.Width, this.pictureBoxZoom.Height);
+						full.Dispose();
 						pictureBoxZoom.Image = null;
 						this.pictureBoxZoom.Visible = true;
 						this.SetPictureBoxImage(this.pictureBoxZoom, image, selectedItem.NoTaggedText, true);
