@@ -49,6 +49,7 @@ namespace me.jp
 				// Places the caret at the start with no text selected.
 				dlg.textBoxHistory.Select(0, 0);
 				dlg.ShowDialog(this);
+				dlg.Dispose();
 			}
 		}
 

@@ -116,7 +116,7 @@ namespace me.jp
 
         /// <summary>ハッシュコードを取得する</summary>
         /// <returns>ハッシュコード</returns>
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return Text.GetHashCode() ^ Type.GetHashCode(); }
 
         /// <summary>リンクラベルをセットする</summary>
         /// <param name="linkLabel">リンクラベル</param>

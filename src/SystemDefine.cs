@@ -80,6 +80,7 @@ namespace me.jp
             Bitmap bmp=(Bitmap)Properties.Resources.ResourceManager.GetObject(systemDefine.SystemType);
             e.Graphics.DrawImage(bmp, e.Bounds.X + comboBox.Margin.Left,
                 e.Bounds.Y + (int)yOffset, h, h);
+            bmp.Dispose();
             using (Brush brush = new SolidBrush(e.ForeColor)) {
                 e.Graphics.DrawString(s,
                     comboBox.Font,
