@@ -70,10 +70,9 @@ namespace me.jp
             if (e.Index == -1) { return; }
             ComboBox comboBox = (ComboBox)sender;
             SystemDefine systemDefine=((SystemDefine[])comboBox.Tag)[e.Index];
-            string s = String.Format("{0}", systemDefine.Description);
+            string s = systemDefine.Description;
             e.DrawBackground();
-            float yOffset;
-            yOffset =
+            float yOffset =
                 (e.Bounds.Height - e.Graphics.MeasureString(s,
                 comboBox.Font).Height) / 2;
             int h = comboBox.ItemHeight;
@@ -86,7 +85,6 @@ namespace me.jp
                     comboBox.Font,
                     brush,
                     e.Bounds.X + comboBox.Margin.Left + h + comboBox.Margin.Left, e.Bounds.Y + yOffset);
-                ;
             }
             e.DrawFocusRectangle();
         }

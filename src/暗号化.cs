@@ -21,7 +21,6 @@ namespace me.jp
         static 暗号化() {
             ivString = "佐藤です。ブータンで頑張っています。ソースコードの解析は著作権法に違反しています。";
             
-            iv = new byte[0];
             iv = Encoding.UTF8.GetBytes(ivString);
 
             Random rdm = new Random(19770701);
@@ -107,7 +106,7 @@ namespace me.jp
                 key[i] = (byte)(key[i] * rdm.Next());
             }
             tdes.Key = ResizeBytesArray(key, tdes.Key.Length);
-            tdes.IV = ResizeBytesArray(iv, tdes.IV.Length); ;
+            tdes.IV = ResizeBytesArray(iv, tdes.IV.Length);
             byte[] cipherText = Convert.FromBase64String(text);
             MemoryStream mss = new MemoryStream(cipherText);
             
