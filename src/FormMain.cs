@@ -285,7 +285,7 @@ namespace me.jp
 				{
 					ToolStripMenuItem_Memory_AddItem_InThisYear.DropDownItems.Add(
 						defineItem.Description,
-						(Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(defineItem.SystemType));
+						(Bitmap) Properties.Resources.ResourceManager.GetObject(defineItem.SystemType));
 					ToolStripMenuItem menuItem = (ToolStripMenuItem) ToolStripMenuItem_Memory_AddItem_InThisYear.DropDownItems[ToolStripMenuItem_Memory_AddItem_InThisYear.DropDownItems.Count - 1];
 					menuItem.Tag = defineItem;
 				}
@@ -359,22 +359,22 @@ namespace me.jp
 
 				if (historyIndex <= 0)
 				{
-					pictureBoxBack.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("back_gray");
+					pictureBoxBack.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("back_gray");
 					ToolStripMenuItem_Go_Back.Enabled = false;
 				}
 				else
 				{
-					pictureBoxBack.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("back");
+					pictureBoxBack.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("back");
 					ToolStripMenuItem_Go_Back.Enabled = true;
 				}
 				if (historyIndex >= history.Count - 1)
 				{
-					pictureBoxForward.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("forward_gray");
+					pictureBoxForward.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("forward_gray");
 					ToolStripMenuItem_Go_Forward.Enabled = false;
 				}
 				else
 				{
-					pictureBoxForward.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("forward");
+					pictureBoxForward.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("forward");
 					ToolStripMenuItem_Go_Forward.Enabled = true;
 				}
 				
@@ -395,7 +395,7 @@ namespace me.jp
 				editMode = bupEditMode;
 
 				// アイコンのセット
-				this.pictureBox1.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(selectedItem.TypeOfSystem.SystemType);
+				this.pictureBox1.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(selectedItem.TypeOfSystem.SystemType);
 				toolTip1.SetToolTip(pictureBox1, selectedItem.TypeOfSystem.Description);
 
 				// コンボボックスのセット
@@ -448,7 +448,7 @@ namespace me.jp
 					else
 					{
 						pb.SizeMode = PictureBoxSizeMode.AutoSize;
-						pb.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
+						pb.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
 						toolTip1.SetToolTip(pb, rti.TypeOfSystem.Description);
 						panel.Controls.Add(pb);
 						pb.Location = new Point(0, 0);
@@ -591,7 +591,7 @@ namespace me.jp
 						else
 						{
 							pb.SizeMode = PictureBoxSizeMode.AutoSize;
-							pb.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
+							pb.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
 							toolTip1.SetToolTip(pb, rti.TypeOfSystem.Description);
 							panelSmall.Controls.Add(pb);
 							pb.Location = new Point(0, 0);
@@ -743,7 +743,7 @@ namespace me.jp
 					{
 						menuSystemDefine.DropDownItems.Add(
 							ti.NoTaggedText,
-							(Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(defineItem.SystemType));
+							(Bitmap) Properties.Resources.ResourceManager.GetObject(defineItem.SystemType));
 					}
 				}
 			}
@@ -2187,7 +2187,7 @@ namespace me.jp
 					else
 					{
 						pb.SizeMode = PictureBoxSizeMode.AutoSize;
-						pb.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
+						pb.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(rti.TypeOfSystem.SystemType);
 						toolTip1.SetToolTip(pb, rti.TypeOfSystem.Description);
 						panel.Controls.Add(pb);
 						pb.Location = new Point(0, 0);
@@ -2202,7 +2202,7 @@ namespace me.jp
 						panel.Controls.Add(linkLabel);
 						linkLabel.Location = new Point(pb.Right + 2, 0);
 						linkLabel.ActiveLinkColor = Color.Blue;
-						linkLabel.BackColor = System.Drawing.Color.White;
+						linkLabel.BackColor = Color.White;
 						linkLabel.LinkBehavior = LinkBehavior.HoverUnderline;
 						linkLabel.LinkColor = Color.Black;
 						linkLabel.VisitedLinkColor = Color.Black;
@@ -2300,7 +2300,7 @@ namespace me.jp
 			this.selectedItem.Update(this.selectedItem.Text, this.systemDefines[comboBoxSelectedItemType.SelectedIndex].Text, this.selectedItem.Description, systemDefines);
 
 			// アイコンのセット
-			this.pictureBox1.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(selectedItem.TypeOfSystem.SystemType);
+			this.pictureBox1.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(selectedItem.TypeOfSystem.SystemType);
 			toolTip1.SetToolTip(pictureBox1, selectedItem.TypeOfSystem.Description);
 			
 			if (this.listBoxLoadedData.SelectedIndex == -1)
@@ -2686,7 +2686,7 @@ namespace me.jp
 					}
 				}
 
-				System.Collections.Generic.List<SystemDefine> list = new List<SystemDefine>();
+				List<SystemDefine> list = new List<SystemDefine>();
 				list.AddRange(systemDefines);
 				if (! isDateExist) list.Add(f.DateDefine);
 				if (! isLocationExist) list.Add(f.LocationDefine);
@@ -2784,7 +2784,7 @@ namespace me.jp
 						{
 							ItemBase t = new ItemBase(node.InnerText,
 							                          node.Attributes["t"] != null ? node.Attributes["t"].Value : "",
-							                          node.Attributes["d"] != null ? (passLock ? me.jp.暗号化.復号化する(node.Attributes["d"].Value, passWord) : node.Attributes["d"].Value) : "",
+							                          node.Attributes["d"] != null ? (passLock ? 暗号化.復号化する(node.Attributes["d"].Value, passWord) : node.Attributes["d"].Value) : "",
 							                          node.Attributes["system"] != null ? node.Attributes["system"].Value : "");
 							if (t.IsSystem())
 							{
@@ -2811,14 +2811,14 @@ namespace me.jp
 							{
 								if (passLock)
 								{
-									t.Text = me.jp.暗号化.復号化する(t.Text, passWord);
-									t.Description = me.jp.暗号化.復号化する(t.Description, passWord);
+									t.Text = 暗号化.復号化する(t.Text, passWord);
+									t.Description = 暗号化.復号化する(t.Description, passWord);
 								}
 								TaggedItem ti = new TaggedItem(t, systemDefinesNewArray);
 								if (passLock)
 								{
-									ti.ImageBase64 = node.Attributes["image"] != null ? me.jp.暗号化.復号化する(node.Attributes["image"].Value, passWord) : "";
-									ti.ImagePath = node.Attributes["imagePath"] != null ? me.jp.暗号化.復号化する(node.Attributes["imagePath"].Value, passWord) : "";
+									ti.ImageBase64 = node.Attributes["image"] != null ? 暗号化.復号化する(node.Attributes["image"].Value, passWord) : "";
+									ti.ImagePath = node.Attributes["imagePath"] != null ? 暗号化.復号化する(node.Attributes["imagePath"].Value, passWord) : "";
 								}
 								else
 								{
@@ -2983,7 +2983,7 @@ namespace me.jp
 						{
 							ItemBase t = new ItemBase(node.InnerText,
 							                          node.Attributes["t"] != null ? node.Attributes["t"].Value : "",
-							                          node.Attributes["d"] != null ? (passLock ? me.jp.暗号化.復号化する(node.Attributes["d"].Value, passWord) : node.Attributes["d"].Value) : "",
+							                          node.Attributes["d"] != null ? (passLock ? 暗号化.復号化する(node.Attributes["d"].Value, passWord) : node.Attributes["d"].Value) : "",
 							                          node.Attributes["system"] != null ? node.Attributes["system"].Value : "");
 							if (t.IsSystem())
 							{
@@ -3030,14 +3030,14 @@ namespace me.jp
 							{
 								if (passLock)
 								{
-									t.Text = me.jp.暗号化.復号化する(t.Text, passWord);
-									t.Description = me.jp.暗号化.復号化する(t.Description, passWord);
+									t.Text = 暗号化.復号化する(t.Text, passWord);
+									t.Description = 暗号化.復号化する(t.Description, passWord);
 								}
 								TaggedItem ti = new TaggedItem(t, systemDefinesNewArray);
 								if (passLock)
 								{
-									ti.ImageBase64 = node.Attributes["image"] != null ? me.jp.暗号化.復号化する(node.Attributes["image"].Value, passWord) : "";
-									ti.ImagePath = node.Attributes["imagePath"] != null ? me.jp.暗号化.復号化する(node.Attributes["imagePath"].Value, passWord) : "";
+									ti.ImageBase64 = node.Attributes["image"] != null ? 暗号化.復号化する(node.Attributes["image"].Value, passWord) : "";
+									ti.ImagePath = node.Attributes["imagePath"] != null ? 暗号化.復号化する(node.Attributes["imagePath"].Value, passWord) : "";
 								}
 								else
 								{
@@ -3410,7 +3410,7 @@ namespace me.jp
 				Panel p = new Panel();
 				PictureBox pb = new PictureBox();
 				pb.SizeMode = PictureBoxSizeMode.AutoSize;
-				pb.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(sd.SystemType);
+				pb.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject(sd.SystemType);
 				toolTip1.SetToolTip(pb, sd.Description);
 				p.Controls.Add(pb);
 				pb.Location = new Point(0, 0);
@@ -3444,7 +3444,7 @@ namespace me.jp
 				}
 				
 				linkLabel.ActiveLinkColor = Color.Blue;
-				linkLabel.BackColor = System.Drawing.Color.White;
+				linkLabel.BackColor = Color.White;
 				linkLabel.LinkBehavior = LinkBehavior.HoverUnderline;
 				linkLabel.LinkColor = Color.Black;
 				linkLabel.VisitedLinkColor = Color.Black;
@@ -3670,7 +3670,7 @@ namespace me.jp
 			{
 				TaggedItem ti = this.history[i];
 				contextMenuStripHistory.Items.Add((i == historyIndex ? "» " : "") + ti.NoTaggedText,
-				                                  (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject(ti.TypeOfSystem.SystemType),
+				                                  (Bitmap) Properties.Resources.ResourceManager.GetObject(ti.TypeOfSystem.SystemType),
 				                                  new EventHandler(this.contextMenuStripHistory_Click)).Tag = i;
 				if (i == historyIndex)
 				{
@@ -3822,7 +3822,7 @@ namespace me.jp
 		{
 			if (image == null)
 			{
-				pictureBox.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("no_image");
+				pictureBox.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("no_image");
 				return;
 			}
 
@@ -3938,7 +3938,7 @@ namespace me.jp
 			selectedItem.Image = null;
 			selectedItem.ImagePath = "";
 			
-			pictureBoxImage.Image = (Bitmap) me.jp.Properties.Resources.ResourceManager.GetObject("no_image");
+			pictureBoxImage.Image = (Bitmap) Properties.Resources.ResourceManager.GetObject("no_image");
 			
 			this.IsEditing = true;
 			ToolStripMenuItem_Memory_RemoveImage.Enabled = false;
