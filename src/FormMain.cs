@@ -388,7 +388,7 @@ namespace me.jp
 					bupEditMode = true;
 					editMode = false;
 				}
-				this.textBoxSelectedItemText.Text = string.Format("{0}", selectedItem.Text);
+				this.textBoxSelectedItemText.Text = selectedItem.Text;
 				this.textBoxSelectedItemText.Select(0, 0);
 				this.textBoxSelectedItemDescription.Text = selectedItem.Description;
 				this.textBoxSelectedItemDescription.Select(0, 0);
@@ -536,7 +536,7 @@ namespace me.jp
 					
 					Label label = new Label();
 					label.AutoSize = true;
-					label.Text = string.Format("{0}", ti.NoTaggedText);
+					label.Text = ti.NoTaggedText;
 					label.Font = new Font(label.Font.FontFamily, 12, FontStyle.Bold);
 					panel.Controls.Add(label);
 					label.Location = new Point(20, (panel.Height - label.Height) / 2);
@@ -1781,8 +1781,7 @@ namespace me.jp
 					return;
 				}
 				
-				TaggedItem ti = this.loadedItems[this.listBoxLoadedData.SelectedIndex];
-				this.SelectedItem = ti;
+				this.SelectedItem = this.loadedItems[this.listBoxLoadedData.SelectedIndex];
 
 			}
 			catch(Exception ex)
@@ -2097,18 +2096,17 @@ namespace me.jp
 						this.SetPictureBoxImage(this.pictureBoxImage, selectedItem.Image, selectedItem.NoTaggedText, false);
 
 						// 絞り込みちゅ～」だったら置き換え
-						if ((TaggedItem[]) listBoxSearchResult.Tag != null)
+						if (listBoxSearchResult.Tag != null)
 						{
 							TaggedItem[] arrSearched = (TaggedItem[]) listBoxSearchResult.Tag;
 							for (int i = 0; i < arrSearched.Length; i ++)
 							{
 								if (selectedIndex == (int) arrSearched[i].Tag)
 								{
-									int selectedSearchIndex = i;
 									this.isAvoidListBoxSearchResult_SelectedIndexChanged = true;
-									this.listBoxSearchResult.Items.Insert(selectedSearchIndex + 1, string.Format("[{0}] {1}", arrSearched[i].Type, arrSearched[i].NoTaggedText));
-									this.listBoxSearchResult.Items.RemoveAt(selectedSearchIndex);
-									this.listBoxSearchResult.SelectedIndex = selectedSearchIndex;
+									this.listBoxSearchResult.Items.Insert(i + 1, string.Format("[{0}] {1}", arrSearched[i].Type, arrSearched[i].NoTaggedText));
+									this.listBoxSearchResult.Items.RemoveAt(i);
+									this.listBoxSearchResult.SelectedIndex = i;
 									this.isAvoidListBoxSearchResult_SelectedIndexChanged = false;
 									break;
 								}
@@ -2140,25 +2138,23 @@ namespace me.jp
 				selectedItem.RelatedTags = null;
 
 				#region 関連項目の取得
-				TaggedItem item = this.selectedItem;
-				
 				// 関連項目の取得
 				List<TaggedItem> list = new List<TaggedItem>();
 				foreach (TaggedItem ti in loadedItems)
 				{
-					if (! ti.Equals(item))
+					if (! ti.Equals(selectedItem))
 					{
-						if (item.IsRelated(ti))
+						if (selectedItem.IsRelated(ti))
 						{
 							list.Add(ti);
 						}
 					}
 				}
-				item.RelatedTags = list.ToArray();
+				selectedItem.RelatedTags = list.ToArray();
 				
 				// 関連項目の定義
 				flowLayoutPanel1.Controls.Clear();
-				foreach (TaggedItem rti in item.RelatedTags)
+				foreach (TaggedItem rti in selectedItem.RelatedTags)
 				{
 					Panel panel = new Panel();
 					PictureBox pb = new PictureBox();
@@ -2323,18 +2319,17 @@ namespace me.jp
 			this.isAvoidListBoxLoadedData_SelectedIndexChanged = false;
 			
 			// 絞り込みちゅ～」だったら置き換え
-			if ((TaggedItem[]) listBoxSearchResult.Tag != null)
+			if (listBoxSearchResult.Tag != null)
 			{
 				TaggedItem[] arrSearched = (TaggedItem[]) listBoxSearchResult.Tag;
 				for (int i = 0; i < arrSearched.Length; i ++)
 				{
 					if (selectedIndex == (int) arrSearched[i].Tag)
 					{
-						int selectedSearchIndex = i;
 						this.isAvoidListBoxSearchResult_SelectedIndexChanged = true;
-						this.listBoxSearchResult.Items.Insert(selectedSearchIndex + 1, string.Format("[{0}] {1}", arrSearched[i].Type, arrSearched[i].NoTaggedText));
-						this.listBoxSearchResult.Items.RemoveAt(selectedSearchIndex);
-						this.listBoxSearchResult.SelectedIndex = selectedSearchIndex;
+						this.listBoxSearchResult.Items.Insert(i + 1, string.Format("[{0}] {1}", arrSearched[i].Type, arrSearched[i].NoTaggedText));
+						this.listBoxSearchResult.Items.RemoveAt(i);
+						this.listBoxSearchResult.SelectedIndex = i;
 						this.isAvoidListBoxSearchResult_SelectedIndexChanged = false;
 						return;
 					}
@@ -3758,20 +3753,17 @@ namespace me.jp
 	    int maxWidth,
 	    int maxHeight)
 	    {
-	        int w = maxWidth;
-	        int h = maxHeight;
-	
 	        int orgW = image.Width;
 	        int orgH = image.Height;
 	        if (orgW > orgH)
 	        {
-	            orgH = (int) (orgH * w / orgW);
-	            orgW = w;
+	            orgH = orgH * maxWidth / orgW;
+	            orgW = maxWidth;
 	        }
 	        else
 	        {
-	            orgW = (int)(orgW * h / orgH);
-	            orgH = h;
+	            orgW = orgW * maxHeight / orgH;
+	            orgH = maxHeight;
 	        }
 	
 	        Image result = new Bitmap(orgW, orgH);
