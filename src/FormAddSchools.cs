@@ -103,20 +103,20 @@ namespace me.jp
 					text.Text = texts[i];
 					text.TabIndex = 3;
 
-					Panel tab = new Panel();
+					Panel row = new Panel();
 					// The order in which controls are added is fixed: Controls[0] is the start
 					// picker, [1] the end picker and [2] the name box, matching the designer row.
 					// The handlers read the controls by these indexes.
-					tab.Controls.Add(start);
-					tab.Controls.Add(end);
-					tab.Controls.Add(text);
-					tab.Controls.Add(fromTo);
-					tab.Size = this.panelSchool.Size;
-					tab.TabIndex = ++tabIndex;
-					this.Controls.Add(tab);
+					row.Controls.Add(start);
+					row.Controls.Add(end);
+					row.Controls.Add(text);
+					row.Controls.Add(fromTo);
+					row.Size = this.panelSchool.Size;
+					row.TabIndex = ++tabIndex;
+					this.Controls.Add(row);
 					// Each row sits one panel height plus its bottom margin below the previous
 					// one.
-					tab.Location = new Point(this.panelSchool.Left,
+					row.Location = new Point(this.panelSchool.Left,
 						this.panelSchool.Top + (this.panelSchool.Height + this.panelSchool.Margin.Bottom) * i);
 				}
 			}
@@ -196,10 +196,9 @@ namespace me.jp
 
 			// 時代のまとめのデフォルトを設定する
 			// 誕生日が起算となるか
-			bool birthAsStart;
 			// Births from 1 January to 1 April start school a year earlier, so every boundary
 			// except the kindergarten start moves back by one.
-			birthAsStart = d.Month < 4 || (d.Month == 4 && d.Day == 1);
+			bool birthAsStart = d.Month < 4 || (d.Month == 4 && d.Day == 1);
 
 			// Elementary school starts 7 years after the birth year, then 6, 3, 3 and 4 years
 			// follow. For a birth in July 1977 the starts are 1977, 1984, 1990, 1993, 1996, 2000
@@ -227,14 +226,13 @@ namespace me.jp
 			// Rows are found by scanning the form's controls for panels. The designer row comes
 			// first and the added rows follow in creation order, so any other Panel placed on the
 			// form would shift the index and run past the seven-entry year arrays.
-			foreach (Control tabControl in this.Controls)
+			foreach (Control control in this.Controls)
 			{
-				Panel tab = tabControl as Panel;
-				if (tab != null)
+				Panel row = control as Panel;
+				if (row != null)
 				{
-					DateTimePicker start = tab.Controls[0] as DateTimePicker;
-					DateTimePicker end = tab.Controls[1] as DateTimePicker;
-					TextBox text = tab.Controls[2] as TextBox;
+					DateTimePicker start = row.Controls[0] as DateTimePicker;
+					DateTimePicker end = row.Controls[1] as DateTimePicker;
 					// Only the year is shown, so the date is pinned to 1 January.
 					start.Value = new DateTime(startYears[index], 1, 1);
 					end.Value = new DateTime(endYears[index], 1, 1);
@@ -250,21 +248,20 @@ namespace me.jp
 		{
 			SystemDefine[] defines = new SystemDefine[] { DateDefine, LocationDefine, YearDefine };
 			List<TaggedItem> items = new List<TaggedItem>();
-			foreach (Control tabControl in this.Controls)
+			foreach (Control control in this.Controls)
 			{
-				Panel tab = tabControl as Panel;
-				if (tab != null)
+				Panel row = control as Panel;
+				if (row != null)
 				{
-					DateTimePicker start = tab.Controls[0] as DateTimePicker;
-					DateTimePicker end = tab.Controls[1] as DateTimePicker;
-					TextBox text = tab.Controls[2] as TextBox;
+					DateTimePicker start = row.Controls[0] as DateTimePicker;
+					DateTimePicker end = row.Controls[1] as DateTimePicker;
+					TextBox text = row.Controls[2] as TextBox;
 					// An empty name skips the row, as the on-screen hint says.
 					if (text.Text.Length > 0)
 					{
 						// Example: "[Y:1984]-[Y:1990] [L:小学校]".
 						string name = string.Format("[Y:{0:yyyy}]-[Y:{1:yyyy}] [L:{2}]", start.Value, end.Value, text.Text);
-						TaggedItem newItem = new TaggedItem(name, "D", "", defines);
-						items.Add(newItem);
+						items.Add(new TaggedItem(name, "D", "", defines));
 					}
 				}
 			}
