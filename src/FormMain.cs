@@ -2046,7 +2046,7 @@ namespace me.jp
 				return;
 			}
 			
-			if (SystemDefine.IndexOf(systemDefines, itembase.Type).SystemType == "url")
+			if (SystemDefine.Find(systemDefines, itembase.Type).SystemType == "url")
 			{
 				// URLの場合はブラウザで開く
 				try

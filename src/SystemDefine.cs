@@ -22,16 +22,16 @@ namespace me.jp
         /// <param name="itemBase">アイテム</param>
         public SystemDefine(ItemBase itemBase) : base(itemBase.Text, itemBase.Type, itemBase.Description, itemBase.SystemType) { }
         
-        /// <summary>指定した種類のインデックスを返す</summary>
+        /// <summary>指定した種類のシステム定義を探す</summary>
         /// <param name="systemDefines">システム定義配列</param>
         /// <param name="type">型</param>
-        /// <returns>システムのインデックスが返される_ＩｎｄｅｘがＮｕｌｌの時は見つかりませんでした</returns>
-        public static SystemDefine IndexOf(SystemDefine[] systemDefines, string type) {
-            SystemDefine index = null;
+        /// <returns>見つかったシステム定義_見つからない時はnull</returns>
+        public static SystemDefine Find(SystemDefine[] systemDefines, string type) {
+            SystemDefine found = null;
             foreach (SystemDefine sd in systemDefines) {
-                if (sd.Text.Equals(type)) { index = sd; break; }
+                if (sd.Text.Equals(type)) { found = sd; break; }
             }
-            return index;
+            return found;
         }
 
         /// <summary>オブジェクトが等しいか</summary>

@@ -170,7 +170,7 @@ namespace me.jp
             Type = type;
             Description = description;
 
-            typeOfSystem = SystemDefine.IndexOf(defines, Type);
+            typeOfSystem = SystemDefine.Find(defines, Type);
 
             //テクストの解析
             decomposedText = ItemBase.Decompose(defines, Text);
