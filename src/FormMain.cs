@@ -706,7 +706,7 @@ namespace me.jp
 				
 				this.IsEditing = true;
 				this.RefreshSystemDefineButtonIcons();
-				this.RefleshListBoxSearched();
+				this.RefreshListBoxSearched();
 				
 				this.RefreshYearsTab();
 			}
@@ -1733,7 +1733,7 @@ namespace me.jp
 			
 			this.RefreshSystemDefineButtonIcons();
 			
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 			
 			this.listBoxLoadedData.Focus();
 			
@@ -1833,13 +1833,13 @@ namespace me.jp
 				return;
 			}
 			
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 		}
 		
 		/// <summary>
 		/// しばり込まれた思い出一覧を再表示
 		/// </summary>
-		public void RefleshListBoxSearched()
+		public void RefreshListBoxSearched()
 		{
 
 			string text = textBoxSearch.Text.ToLower();
@@ -2267,7 +2267,7 @@ namespace me.jp
 				
 				this.IsEditing = true;
 				this.RefreshSystemDefineButtonIcons();
-				this.RefleshListBoxSearched();
+				this.RefreshListBoxSearched();
 			}
 
 		}
@@ -2516,7 +2516,7 @@ namespace me.jp
 			this.listBoxLoadedData.EndUpdate();
 			this.listBoxLoadedData.Refresh();
 			
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 			
 			this.IsEditing = true;
 		}
@@ -2572,7 +2572,7 @@ namespace me.jp
 			this.listBoxLoadedData.EndUpdate();
 			this.listBoxLoadedData.Refresh();
 
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 			
 			this.IsEditing = true;
 		}
@@ -2909,7 +2909,7 @@ namespace me.jp
 
 			this.RefreshSystemDefineButtonIcons();
 			
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 		}
 		
 		/// <summary>
@@ -3170,7 +3170,7 @@ namespace me.jp
 			
 			this.RefreshSystemDefineButtonIcons();
 			
-			this.RefleshListBoxSearched();
+			this.RefreshListBoxSearched();
 			
 			this.IsEditing = true;
 		}
@@ -3545,7 +3545,7 @@ namespace me.jp
 			}
 
 			this.RefreshSystemDefineButtonIcons();
-			RefleshListBoxSearched();
+			RefreshListBoxSearched();
 		}
 
 		/// <summary>
@@ -3587,7 +3587,7 @@ namespace me.jp
 				}
 			}
 			this.RefreshSystemDefineButtonIcons();
-			RefleshListBoxSearched();
+			RefreshListBoxSearched();
 		}
 
 		/// <summary>
@@ -3606,7 +3606,7 @@ namespace me.jp
 				}
 			}
 			this.RefreshSystemDefineButtonIcons();
-			RefleshListBoxSearched();
+			RefreshListBoxSearched();
 		}
 
 		/// <summary>
@@ -3621,7 +3621,7 @@ namespace me.jp
 				systemDefinesOnFlags[i] = true;
 			}
 			this.RefreshSystemDefineButtonIcons();
-			RefleshListBoxSearched();
+			RefreshListBoxSearched();
 		}
 
 		/// <summary>
@@ -3636,7 +3636,7 @@ namespace me.jp
 				systemDefinesOnFlags[i] = false;
 			}
 			this.RefreshSystemDefineButtonIcons();
-			RefleshListBoxSearched();
+			RefreshListBoxSearched();
 		}
 		
 		/// <summary>
@@ -3822,7 +3822,7 @@ namespace me.jp
 			int height = image.Height;
 			int x = 6; // 横幅マージン
 			int y = 6; // 縦幅マージン
-			int sdCilumnWidth = 6;
+			int sdColumnWidth = 6;
 			int sdRowHeight = 6;
 			const int sdVirtualWidth = 10;
 			const int sdVirtualHeight = 10;
@@ -3831,13 +3831,13 @@ namespace me.jp
 			const int sdTrans3 = 4;
 			if (height > width)
 			{
-				sdCilumnWidth = 30;
+				sdColumnWidth = 30;
 			}
 			else
 			{
 				sdRowHeight = 30;
 			}
-			Image result = new Bitmap(x + sdCilumnWidth + width + sdVirtualWidth, y + sdRowHeight + height + sdVirtualHeight);
+			Image result = new Bitmap(x + sdColumnWidth + width + sdVirtualWidth, y + sdRowHeight + height + sdVirtualHeight);
 			const int endDegrees = 380;
 			float step = 4;
 			
@@ -3880,14 +3880,14 @@ namespace me.jp
 	 											g.FillRectangle(penBackGround.Brush, new Rectangle(0, 0, result.Width, result.Height));
 	 											
 												// 影を出力
-												g.FillRectangle(shadowGrayL.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdCilumnWidth + width, y + sdRowHeight + height));
-												g.FillRectangle(shadowGrayM.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdCilumnWidth + width + sdTrans1 - sdVirtualWidth, y + sdRowHeight + height + sdTrans1 - sdVirtualHeight));
-												g.FillRectangle(shadowGrayM2.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdCilumnWidth + width + sdTrans2 - sdVirtualWidth, y + sdRowHeight + height + sdTrans2 - sdVirtualHeight));
-												g.FillRectangle(shadowGrayS.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdCilumnWidth + width + sdTrans3 - sdVirtualWidth, y + sdRowHeight + height + sdTrans3 - sdVirtualHeight));
+												g.FillRectangle(shadowGrayL.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdColumnWidth + width, y + sdRowHeight + height));
+												g.FillRectangle(shadowGrayM.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdColumnWidth + width + sdTrans1 - sdVirtualWidth, y + sdRowHeight + height + sdTrans1 - sdVirtualHeight));
+												g.FillRectangle(shadowGrayM2.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdColumnWidth + width + sdTrans2 - sdVirtualWidth, y + sdRowHeight + height + sdTrans2 - sdVirtualHeight));
+												g.FillRectangle(shadowGrayS.Brush, new Rectangle(sdVirtualWidth, sdVirtualHeight, x + sdColumnWidth + width + sdTrans3 - sdVirtualWidth, y + sdRowHeight + height + sdTrans3 - sdVirtualHeight));
 												
 												// 画像台紙の出力
-												g.FillRectangle(Brushes.White, new Rectangle(0, 0, x + sdCilumnWidth + width + 1, y + sdRowHeight + height + 1));
-												g.DrawRectangle(Pens.Black, new Rectangle(0, 0, x + sdCilumnWidth + width + 1, y + sdRowHeight + height + 1));
+												g.FillRectangle(Brushes.White, new Rectangle(0, 0, x + sdColumnWidth + width + 1, y + sdRowHeight + height + 1));
+												g.DrawRectangle(Pens.Black, new Rectangle(0, 0, x + sdColumnWidth + width + 1, y + sdRowHeight + height + 1));
 												
 												// 画像を出力
 												g.DrawImage(image, new Rectangle(x, y, width, height));
@@ -3898,9 +3898,9 @@ namespace me.jp
 												{
 													// 画像が縦長の場合は説明文を削除影に収める
 													// TextDirectionが効かないので手動でなんとか・・・。
-													g.TranslateTransform(result.Width - sdCilumnWidth - sdVirtualWidth + x, result.Height - y - sdVirtualHeight);
+													g.TranslateTransform(result.Width - sdColumnWidth - sdVirtualWidth + x, result.Height - y - sdVirtualHeight);
 													g.RotateTransform(270);
-													g.DrawString(text, font, Brushes.Black, new RectangleF(0, 0, height, sdCilumnWidth), sf);
+													g.DrawString(text, font, Brushes.Black, new RectangleF(0, 0, height, sdColumnWidth), sf);
 												}
 												else
 												{
