@@ -66,8 +66,8 @@ namespace me.jp
                     ms.Seek(0, SeekOrigin.Begin);
                     do {
                         byte[] buff = new byte[1024];
-                        int size = ms.Read(buff, 0, 1024);
-                        if (size == 1024) {
+                        int size = ms.Read(buff, 0, buff.Length);
+                        if (size == buff.Length) {
                             bmp.AddRange(buff);
                         } else {
                             byte[] r = new byte[size];
